@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Text.Json;
 
 [System.Serializable]
 public class Json : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvider {
@@ -13,7 +14,7 @@ public class Json : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvid
 	}
 	
 	public virtual void Update () {
-		for (int i = 0; Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", i, UnityScript.Lang.UnityRuntimeServices.GetProperty(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "length"))); i++) {
+		for (int i = 0; jenkins_data != null && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", i, UnityScript.Lang.UnityRuntimeServices.GetProperty(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "length"))); i++) {
 			if (((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"color"}), "blue_anime") || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"color"}), "red_anime")) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"color"}), "aborted_anime"))) {
 				GameObject jenkins_build = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) as string);
 				if (jenkins_build != null) {
@@ -47,8 +48,36 @@ public class Json : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvid
 		context.url = "http://ci.example:8080/api/json";
 		context.www = new WWW(context.url);
 		yield return context.www;
-		this.jenkins_data = UnityScript.Scripting.Evaluator.Eval(context, context.www.text);
+		if (context.www.error != null) {
+			yield break;
+		}
+		this.jenkins_data = parse_json(JsonSerializer.Deserialize<JsonElement>(context.www.text));
 		handle_jenkins_data();
+	}
+	
+	public static object parse_json(JsonElement element) {
+		switch (element.ValueKind) {
+		case JsonValueKind.Object:
+			Hashtable hash = new Hashtable();
+			foreach (JsonProperty property in element.EnumerateObject()) {
+				hash[property.Name] = parse_json(property.Value);
+			}
+			return hash;
+		case JsonValueKind.Array:
+			ArrayList items = new ArrayList();
+			foreach (JsonElement item in element.EnumerateArray()) {
+				items.Add(parse_json(item));
+			}
+			return items.ToArray();
+		case JsonValueKind.String:
+			return element.GetString();
+		case JsonValueKind.Number:
+			return element.GetDouble();
+		case JsonValueKind.True:
+		case JsonValueKind.False:
+			return element.GetBoolean();
+		}
+		return null;
 	}
 	
 	public virtual void handle_jenkins_data () {
@@ -69,8 +98,9 @@ public class Json : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvid
 			if (jenkins_build_text == null) {
 				jenkins_build_text = new GameObject("MyText");
 				jenkins_build_text.name = (Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) + "_text");
+				jenkins_build_text.AddComponent("TextMesh");
 			}
-			TextMesh jenkins_build_text_3d = (TextMesh)(jenkins_build_text.AddComponent("TextMesh"));
+			TextMesh jenkins_build_text_3d = (TextMesh)(jenkins_build_text.GetComponent("TextMesh"));
 			jenkins_build_text_3d.text = Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) as string;
 			jenkins_build_text_3d.font = ((TextMesh)GameObject.Find("New Text").GetComponent("TextMesh")).font;
 			jenkins_build_text_3d.fontSize = 300;

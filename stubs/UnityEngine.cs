@@ -33,6 +33,9 @@ namespace UnityEngine {
 		public Renderer renderer { get { return (Renderer)components.Find(c => c is Renderer); } }
 
 		public Component AddComponent(string className) {
+			if (GetComponent(className) != null) {
+				return null;
+			}
 			Component component = (Component)Activator.CreateInstance(Type.GetType("UnityEngine." + className));
 			component.gameObject = this;
 			components.Add(component);
@@ -107,11 +110,15 @@ namespace UnityEngine {
 	}
 
 	public class WWW {
-		public string text;
+		public string text = "", error;
 
 		public WWW(string url) {
 			using (HttpClient client = new HttpClient()) {
-				text = client.GetStringAsync(url).Result;
+				try {
+					text = client.GetStringAsync(url).Result;
+				} catch (AggregateException failure) {
+					error = failure.InnerException.Message;
+				}
 			}
 		}
 	}

@@ -98,4 +98,13 @@ public class BoardTests : IDisposable {
 		UpdateAt(10.5f, "GreenCube");
 		UpdateAt(10.6f, "RedCube");
 	}
+
+	[Fact]
+	public void UpdateRetriesAFailedLoad() {
+		File.Delete(jobs);
+		board.Start();
+		board.Update();
+		WriteJobs("red", "");
+		UpdateAt(5.5f, "RedCube");
+	}
 }

@@ -110,7 +110,7 @@ namespace UnityEngine {
 	}
 
 	public class WWW {
-		public string text = "", error;
+		public string text, error;
 
 		public WWW(string url) {
 			using (HttpClient client = new HttpClient()) {

@@ -94,7 +94,7 @@ public class Json : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvid
 			}
 			build_go.name = (Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) as string);
 			build_go.transform.localScale = new Vector3(7, 1, 1);
-			var jenkins_build_text = GameObject.Find((Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) + "_text") as string);
+			var jenkins_build_text = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) + "_text");
 			if (jenkins_build_text == null) {
 				jenkins_build_text = new GameObject("MyText");
 				jenkins_build_text.name = (Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(Boo.Lang.Runtime.RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "", new object[]{i}), "", new object[]{"name"}) + "_text");
